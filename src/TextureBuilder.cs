@@ -81,9 +81,9 @@ public class TextureBuilder : MonoBehaviour
         }
         // Requires the parts library to hold an "Empty" key; otherwise each of these lookups
         // throws KeyNotFoundException.
-        _renderer.sharedMaterial.SetTexture("_BodySkin", partsLibrary.AllParts[partsReference["BODY"]]);
-        _renderer.sharedMaterial.SetTexture("_ArmsSkin", partsLibrary.AllParts[partsReference["ARMS"]]);
-        _renderer.sharedMaterial.SetTexture("_LegsSkin", partsLibrary.AllParts[partsReference["LEGS"]]);
+        _renderer.material.SetTexture("_BodySkin", partsLibrary.AllParts[partsReference["BODY"]]);
+        _renderer.material.SetTexture("_ArmsSkin", partsLibrary.AllParts[partsReference["ARMS"]]);
+        _renderer.material.SetTexture("_LegsSkin", partsLibrary.AllParts[partsReference["LEGS"]]);
 
         playerSetupData.armsHighlights = (Texture2D)partsLibrary.AllParts[partsReference["ARMS"]];
         playerSetupData.legsHighlights = (Texture2D)partsLibrary.AllParts[partsReference["LEGS"]];
@@ -122,21 +122,21 @@ public class TextureBuilder : MonoBehaviour
         if (body != partsReference["BODY"])
         {
             playerSetupData.bodyHighlights = (Texture2D)partsLibrary.AllParts[body];
-            _renderer.sharedMaterial.SetTexture("_BodySkin", partsLibrary.AllParts[body]);
+            _renderer.material.SetTexture("_BodySkin", partsLibrary.AllParts[body]);
             partsReference["BODY"] = body;
         }
 
         if (arms != partsReference["ARMS"])
         {
             playerSetupData.armsHighlights = (Texture2D)partsLibrary.AllParts[arms];
-            _renderer.sharedMaterial.SetTexture("_ArmsSkin", partsLibrary.AllParts[arms]);
+            _renderer.material.SetTexture("_ArmsSkin", partsLibrary.AllParts[arms]);
             partsReference["ARMS"] = arms;
         }
 
         if (legs != partsReference["LEGS"])
         {
             playerSetupData.legsHighlights = (Texture2D)partsLibrary.AllParts[legs];
-            _renderer.sharedMaterial.SetTexture("_LegsSkin", partsLibrary.AllParts[legs]);
+            _renderer.material.SetTexture("_LegsSkin", partsLibrary.AllParts[legs]);
             partsReference["LEGS"] = legs;
         }
     }
@@ -160,7 +160,7 @@ public class TextureBuilder : MonoBehaviour
             Debug.LogError("No Renderer Set, please Initialize correctly");
             return;
         }
-        _renderer.sharedMaterial.SetTexture("_TeamJersey", targetTexture);
+        _renderer.material.SetTexture("_TeamJersey", targetTexture);
     }
 }
 

@@ -120,14 +120,20 @@ public class ScriptsTests
     }
 
     [Fact]
-    public void ApplyTextureToRendererShowsTheJerseyOrLogsWithoutARenderer()
+    public void ApplyTextureToRendererShowsEachPlayersOwnJerseyOrLogsWithoutARenderer()
     {
         var (builder, renderer, setup) = Scene();
+        var (other, otherRenderer, otherSetup) = Scene();
+        var shared = otherRenderer.sharedMaterial = renderer.sharedMaterial;
         builder.Initialize(renderer, setup);
+        other.Initialize(otherRenderer, otherSetup);
 
         builder.ApplyTextureToRenderer();
+        other.ApplyTextureToRenderer();
 
         Assert.Same(setup.highlights, renderer.sharedMaterial.GetTexture("_TeamJersey"));
+        Assert.Same(otherSetup.highlights, otherRenderer.sharedMaterial.GetTexture("_TeamJersey"));
+        Assert.Null(shared.GetTexture("_TeamJersey"));
         var error = new StringWriter();
         Console.SetError(error);
         new GameObject().AddComponent<TextureBuilder>().ApplyTextureToRenderer();

@@ -39,12 +39,21 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
+        Material instance;
+
         public Material sharedMaterial { get; set; }
+
+        // As in the engine: the first read copies the shared material for this renderer alone.
+        public Material material => sharedMaterial == instance ? instance : (sharedMaterial = instance = new Material(sharedMaterial));
     }
 
     public class Material : Object
     {
-        readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+        readonly Dictionary<string, Texture> textures;
+
+        public Material() => textures = new Dictionary<string, Texture>();
+
+        public Material(Material source) => textures = new Dictionary<string, Texture>(source.textures);
 
         public void SetTexture(string name, Texture value) => textures[name] = value;
 
