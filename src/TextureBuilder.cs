@@ -185,12 +185,8 @@ public static class ImageHelpers
 
         for (int i = 0; i < len; i++)
         {
-            Color bottomPixel = bottom[i];
-            Color topPixel = top[i];
-            
             // Channels can exceed 1; they are clamped when written to an 8-bit texture.
-            Color fullColor = topPixel  + bottomPixel;
-            result[i] = fullColor;
+            result[i] = top[i] + bottom[i];
         }
 
         aBottom.SetPixels(result);
